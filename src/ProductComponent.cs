@@ -1,0 +1,43 @@
+using UnityEngine;
+using System;
+
+public class ProductComponent : MonoBehaviour {
+	public string idN;
+	public string productName;
+	public tk2dBaseSprite sprite;
+	public Action<ProductComponent> callbackC;
+	public tk2dTextMesh txts;
+	public bool owned;
+	public int indexS;
+	public Product product;
+
+	/// <summary>
+	/// Product does not override Equals, so Contains matches by reference. The owned lists must
+	/// hold the same instances built in Products. The sprite ends up set by id.
+	/// </summary>
+	public void Fill(Action<ProductComponent> callback, int index, Product producto){
+		indexS = index;
+		product = producto;
+		sprite.SetSprite(product.namea);
+		if(product.collection == "char"){
+			owned = GameController.instance.userInfo.charProductsOwned.Contains(product);
+		} else if(product.collection == "hat"){
+			owned = GameController.instance.userInfo.hatProductsOwned.Contains(product);
+		} else if(product.collection == "mask"){
+			owned = GameController.instance.userInfo.maskProductsOwned.Contains(product);
+		} else if(product.collection == "horse"){
+			owned = GameController.instance.userInfo.horseProductsOwned.Contains(product);
+		}
+		idN = product.ida;
+		callbackC = callback;
+		productName = product.namea;
+		sprite.SetSprite(product.ida);
+	}
+
+	/// <summary>
+	/// Fill must run first, or callbackC is null.
+	/// </summary>
+	public void Tap(){
+		callbackC(this);
+	}
+}
