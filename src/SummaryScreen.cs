@@ -72,7 +72,6 @@ public class SummaryScreen : MonoBehaviour {
 	void RideAgain(){
 		EasyTouch.On_SimpleTap -= OnTap;
 		GameController.instance.ResetGame();
-		Time.timeScale = .85f;
 		ScreenManager.instance.GoHome(gameObject);
 	}
 

@@ -1,7 +1,7 @@
 // Stand-in for Unity's prefab assets and Instantiate's copy. A prefab is a JSON file under
 // Resources: a tree of objects (name, active, layer, tag, pos, rot) with their components by type
 // name and field values. A field that holds an object or component names an object of the same
-// prefab by its path (the first step found anywhere in it); "@Path" names another prefab; an asset
+// prefab by its path (the first step found anywhere in it, "." the object itself); "@Path" names another prefab; an asset
 // field (clip, texture, material) names a blank placeholder shared by name; a child can be another
 // prefab ("prefab": path) with its own overrides.
 using System;
@@ -122,7 +122,7 @@ namespace UnityEngine
 					{
 						FieldInfo f = c.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 							?? throw new UnityException(path + ": " + c.GetType().Name + " has no field " + p.Name);
-						f.SetValue(c, Convert(p.Value, f.FieldType, root));
+						f.SetValue(c, Convert(p.Value, f.FieldType, root, c.gameObject));
 					}
 				return loaded[path] = root;
 			}
@@ -146,8 +146,8 @@ namespace UnityEngine
 			if (e.TryGetProperty("layer", out JsonElement layer)) g.layer = layer.GetInt32();
 			if (e.TryGetProperty("tag", out JsonElement tag)) g.tag = tag.GetString();
 			if (e.TryGetProperty("active", out JsonElement active)) g.SetActiveRaw(active.GetBoolean());
-			if (e.TryGetProperty("pos", out JsonElement pos)) g.transform.localPosition = (Vector3)Convert(pos, typeof(Vector3), null);
-			if (e.TryGetProperty("rot", out JsonElement rot)) g.transform.localRotation = (Quaternion)Convert(rot, typeof(Quaternion), null);
+			if (e.TryGetProperty("pos", out JsonElement pos)) g.transform.localPosition = (Vector3)Convert(pos, typeof(Vector3), null, null);
+			if (e.TryGetProperty("rot", out JsonElement rot)) g.transform.localRotation = (Quaternion)Convert(rot, typeof(Quaternion), null, null);
 			if (e.TryGetProperty("components", out JsonElement components))
 				foreach (JsonProperty p in components.EnumerateObject())
 				{
@@ -160,11 +160,11 @@ namespace UnityEngine
 			return g;
 		}
 
-		static GameObject Resolve(GameObject root, string path)
+		static GameObject Resolve(GameObject root, GameObject self, string path)
 		{
 			if (path.StartsWith("@")) return Load(path.Substring(1)) ?? throw new UnityException("no prefab " + path);
 			string[] steps = path.Split('/');
-			Transform t = steps[0] == "." ? root.transform : Search(root.transform, steps[0]);
+			Transform t = steps[0] == "." ? self.transform : Search(root.transform, steps[0]);
 			for (int i = 1; i < steps.Length && t != null; i++) t = t.Find(steps[i]);
 			return t == null ? throw new UnityException(root.name + " has no object " + path) : t.gameObject;
 		}
@@ -180,9 +180,28 @@ namespace UnityEngine
 			return null;
 		}
 
+		/// <summary>
+		/// The blank placeholder asset (clip, texture, material) of that name, shared by name.
+		/// </summary>
+		public static T Asset<T>(string name) where T : Object
+		{
+			return (T)Asset(typeof(T), name);
+		}
+
+		static Object Asset(Type t, string name)
+		{
+			if (!assets.TryGetValue((t, name), out Object asset))
+			{
+				asset = (Object)Activator.CreateInstance(t, true);
+				asset.name = name;
+				assets[(t, name)] = asset;
+			}
+			return asset;
+		}
+
 		static float[] Floats(JsonElement e) { return e.EnumerateArray().Select(x => x.GetSingle()).ToArray(); }
 
-		static object Convert(JsonElement v, Type t, GameObject root)
+		static object Convert(JsonElement v, Type t, GameObject root, GameObject self)
 		{
 			if (t == typeof(string)) return v.GetString();
 			if (t == typeof(int)) return v.GetInt32();
@@ -196,38 +215,28 @@ namespace UnityEngine
 			{
 				JsonElement[] items = v.EnumerateArray().ToArray();
 				Array a = Array.CreateInstance(t.GetElementType(), items.Length);
-				for (int i = 0; i < items.Length; i++) a.SetValue(Convert(items[i], t.GetElementType(), root), i);
+				for (int i = 0; i < items.Length; i++) a.SetValue(Convert(items[i], t.GetElementType(), root, self), i);
 				return a;
 			}
 			if (typeof(IList).IsAssignableFrom(t))
 			{
 				IList list = (IList)Activator.CreateInstance(t);
-				foreach (JsonElement item in v.EnumerateArray()) list.Add(Convert(item, t.GetGenericArguments()[0], root));
+				foreach (JsonElement item in v.EnumerateArray()) list.Add(Convert(item, t.GetGenericArguments()[0], root, self));
 				return list;
 			}
-			if (t == typeof(GameObject)) return Resolve(root, v.GetString());
+			if (t == typeof(GameObject)) return Resolve(root, self, v.GetString());
 			if (typeof(Component).IsAssignableFrom(t))
 			{
-				GameObject go = Resolve(root, v.GetString());
+				GameObject go = Resolve(root, self, v.GetString());
 				return go.GetComponent(t) ?? throw new UnityException(go.name + " has no " + t.Name);
 			}
-			if (typeof(Object).IsAssignableFrom(t) && v.ValueKind == JsonValueKind.String)
-			{
-				string name = v.GetString();
-				if (!assets.TryGetValue((t, name), out Object asset))
-				{
-					asset = (Object)Activator.CreateInstance(t, true);
-					asset.name = name;
-					assets[(t, name)] = asset;
-				}
-				return asset;
-			}
+			if (typeof(Object).IsAssignableFrom(t) && v.ValueKind == JsonValueKind.String) return Asset(t, v.GetString());
 			object o = Activator.CreateInstance(t, true);
 			foreach (JsonProperty p in v.EnumerateObject())
 			{
 				FieldInfo f = t.GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				if (f != null) f.SetValue(o, Convert(p.Value, f.FieldType, root));
-				else t.GetProperty(p.Name).SetValue(o, Convert(p.Value, t.GetProperty(p.Name).PropertyType, root));
+				if (f != null) f.SetValue(o, Convert(p.Value, f.FieldType, root, self));
+				else t.GetProperty(p.Name).SetValue(o, Convert(p.Value, t.GetProperty(p.Name).PropertyType, root, self));
 			}
 			return o;
 		}
