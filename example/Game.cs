@@ -26,10 +26,10 @@ public static class Game
 		return source;
 	}
 
-	static GameObject Place(string prefab, Transform parent)
+	static GameObject Place(string prefab, string name, Transform parent)
 	{
 		GameObject go = (GameObject)UnityEngine.Object.Instantiate(Prefabs.Load(prefab));
-		go.name = prefab.Substring(prefab.LastIndexOf('/') + 1);
+		go.name = name;
 		go.transform.parent = parent;
 		return go;
 	}
@@ -52,6 +52,7 @@ public static class Game
 	{
 		Engine.Reset();
 		Application.persistentDataPath = saveFolder;
+		System.IO.Directory.CreateDirectory(saveFolder);
 		Engine.BuildScene(BuildScene);
 	}
 
@@ -67,8 +68,8 @@ public static class Game
 		cameraAnimation.clips.Add(cameraInit);
 		AnimationEventListener launcher = cameraGo.AddComponent<AnimationEventListener>();
 		launcher.audio = Prefabs.Asset<AudioClip>("explosion");
-		launcher.explo1 = Place("Particles/Explosion", cameraGo.transform).GetComponent<ParticleSystem>();
-		launcher.explo2 = Place("Particles/Explosion", cameraGo.transform).GetComponent<ParticleSystem>();
+		launcher.explo1 = Place("Particles/Explosion", "Explosion", cameraGo.transform).GetComponent<ParticleSystem>();
+		launcher.explo2 = Place("Particles/Explosion", "Explosion", cameraGo.transform).GetComponent<ParticleSystem>();
 		launcher.particles = new ParticleSystem[0];
 		CameraBehaviour cameraBehaviour = Add<CameraBehaviour>("CameraBehaviour");
 		cameraBehaviour.orbit = orbit;
@@ -106,7 +107,7 @@ public static class Game
 		recollectable.starSound = Prefabs.Asset<AudioClip>("star");
 
 		Probability probability = Add<Probability>("Probability");
-		GameObject coinSets = Place("Track/CoinSets", null);
+		GameObject coinSets = Place("Track/CoinSets", "CoinSets", null);
 		probability.objects = coinSets.GetComponentsInChildren<CurrencyIngame>(true).Where(c => c.name != "SpecialSet").ToArray();
 		probability.specialObject = coinSets.transform.Find("SpecialSet").GetComponent<CurrencyIngame>();
 
@@ -121,8 +122,8 @@ public static class Game
 		diff.velPowerUpSpeed = 40;
 
 		ParticleManager particles = Add<ParticleManager>("ParticleManager");
-		particles.coinParticle = Place("Particles/Coin", particles.transform);
-		particles.goldParticle = Place("Particles/Gold", particles.transform);
+		particles.coinParticle = Place("Particles/Coin", "CoinParticle", particles.transform);
+		particles.goldParticle = Place("Particles/Gold", "GoldParticle", particles.transform);
 		particles.explosionParticle = Prefabs.Load("Particles/Explosion");
 
 		TileManager tiles = Add<TileManager>("WorldFactory");

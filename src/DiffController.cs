@@ -44,16 +44,15 @@ public class DiffController : MonoBehaviour {
 			return;
 
 		if (!CharacterReference.characterReference.isSpedPu) {
-			// The comparisons are strict, so a distance exactly equal to maxEasyDistance or
-			// maxNormalDistance falls to EXTREME. With 100/300/600 (made-up example values), a
-			// distance of 150 gives NORMAL, while exactly 100 gives EXTREME.
+			// Each lower bound is inclusive. With 100/300/600 (made-up example values), a distance
+			// of 150 gives NORMAL, and exactly 100 gives NORMAL too.
 			if (InGameMetrics.instance.GetDistance () < maxEasyDistance) {
 				hAuto.speed = velEasyMode;
 				diff = Difficulty.EASY;
-			} else if (InGameMetrics.instance.GetDistance () > maxEasyDistance && InGameMetrics.instance.GetDistance () < maxNormalDistance) {
+			} else if (InGameMetrics.instance.GetDistance () >= maxEasyDistance && InGameMetrics.instance.GetDistance () < maxNormalDistance) {
 				hAuto.speed = velNormalMode;
 				diff = Difficulty.NORMAL;
-			} else if (InGameMetrics.instance.GetDistance () > maxNormalDistance && InGameMetrics.instance.GetDistance () < maxHardDistance) {
+			} else if (InGameMetrics.instance.GetDistance () >= maxNormalDistance && InGameMetrics.instance.GetDistance () < maxHardDistance) {
 				hAuto.speed = velHardMode;
 				diff = Difficulty.HARD;
 			} else {

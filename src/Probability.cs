@@ -26,7 +26,7 @@ public class Probability : MonoBehaviour {
 
 		int value = Random.Range(0, 101);
 		if(value > 7){
-			value = Random.Range(0, objects.Length - 1);
+			value = Random.Range(0, objects.Length);
 			objects[value].gameObject.SetActive(true);
 			objects[value].Reset();
 			foreach(GameObject go in objects[value].currency){

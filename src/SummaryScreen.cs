@@ -30,7 +30,8 @@ public class SummaryScreen : MonoBehaviour {
 		GameController gController = GameController.instance;
 		gController.LogEvent("Summary: [" + data.coins + "]");
 
-		int meters = data.meters + data.deadMeters;
+		// meters already holds the whole run, alive and after death.
+		int meters = data.meters;
 		SetText(txtCoins, txtCoinsS, data.coins.ToString());
 		SetText(txtTotalMeters, txtTotalMetersS, meters.ToString());
 		SetText(txtDeadMeters, txtDeadMetersS, data.deadMeters.ToString());

@@ -45,6 +45,7 @@ public class WorldFactoryForward : AbstractElementFactory {
 		foreach(CurrencyRandom currency in terrain.GetComponentsInChildren<CurrencyRandom>(true)){
 			currency.ChooseRandomCurrency();
 		}
+		Debug.Log(terrain.name + " laid at " + curTerrainEnd.z);
 		curTerrainEnd += Vector3.forward * terrain.sizeOfPlane;
 		used.Add(terrain);
 	}
@@ -54,5 +55,6 @@ public class WorldFactoryForward : AbstractElementFactory {
 		used.Remove(terrain);
 		terrain.gameObject.SetActive(false);
 		pool.Add(terrain);
+		Debug.Log(terrain.name + " back to the pool");
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the 2D Toolkit text mesh and sprite. Commit prints the mesh's path and text, as the
-// player would see it; a sprite keeps the name it was set to.
+// player would see it (a hidden mesh shows nothing); a sprite keeps the name it was set to.
 using UnityEngine;
 
 public class tk2dTextMesh : MonoBehaviour
@@ -9,7 +9,7 @@ public class tk2dTextMesh : MonoBehaviour
 
 	public void Commit()
 	{
-		Engine.Print("text", transform.Path + ": " + text);
+		if (gameObject.activeInHierarchy) Engine.Print("text", transform.Path + ": " + text);
 	}
 }
 
