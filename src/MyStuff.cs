@@ -204,7 +204,7 @@ public class MyStuff : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Back/Escape does nothing while a loader or popup is in front.
-		if(screenManager.isLoaderFront || screenManager.isPopUpFront) return;
+		if(GameController.instance.isLoaderFront || GameController.instance.isPopUpFront) return;
 		if(Input.GetKeyDown(KeyCode.Escape)) {
 			SoundManager.instance.PlaySound(audio);
 			GoHome();

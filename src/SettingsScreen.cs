@@ -199,7 +199,7 @@ public class SettingsScreen : UnityEngine.MonoBehaviour {
 		UnsuscribeEvents();
 		UnityEngine.Time.timeScale=.85f;
 
-		ScreenManager.instance.isPopUpFront=false;
+		GameController.instance.isPopUpFront=false;
 		if(!GameController.instance.isGameStarted){
 			if(GameController.instance.userInfo.HasMusic){
 				SoundManager.instance.musicAudioSource.Play();

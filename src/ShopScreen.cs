@@ -154,6 +154,9 @@ public class ShopScreen : UnityEngine.MonoBehaviour {
 			GameController.instance.userInfo.SetCoins(35000);
 		}else if(gPurchase.productId=="horserider.largecoins"){
 			GameController.instance.userInfo.SetCoins(120000);
+		}else if(gPurchase.productId=="horserider.noads"){
+			GameController.instance.HideBanner();
+			GameController.instance.userInfo.hasAdsPurchase=true;
 		}
 
 		GameController.instance.LogEvent("AfterBuy User has: ["+GameController.instance.userInfo.Coins+"]");

@@ -15,7 +15,7 @@ public static class GoogleIAB
 	public static void purchaseProduct(string productId)
 	{
 		Engine.Print("billing", "purchase " + productId);
-		GoogleIABManager.Failed(productId + ": payment not completed");
+		Engine.Later(0.5f, () => GoogleIABManager.Failed(productId + ": payment not completed"));
 	}
 
 	public static void consumeProduct(string productId)
