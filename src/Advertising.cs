@@ -84,8 +84,7 @@ public class Advertising
 
 	public void DestroyInterstitial()
 	{
-
-
+		this.VDestroyInterstitial();
 	}
 
 	protected virtual void VRequestInterstitial()

@@ -120,6 +120,9 @@ public class HomeScreen : MonoBehaviour {
 	{
 		if (!pauseStatus) // resume
 		{
+			// Removed first so repeated resumes keep one subscription.
+			AppEngagePluginManager.nGageRewardEvent -= HandlenGageRewardEvent;
+			AppEngagePluginManager.nGageRewardEvent += HandlenGageRewardEvent;
 			AppEngagePlugin.getPendingRewards();
 			Debug.Log("OnApplicationPause");
 		}

@@ -18,6 +18,7 @@ public class UserDisplay : MonoBehaviour
 
     public void GetUserPhoto()
     { 
+        GameController.instance.FbPlugin.GetPhoto(id, PhotoCallback);
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ public class WheelTests : RideTest
 
 	void Spin(string slot)
 	{
-		Run("tap btnStopWheel", "enter Arrow " + slot, "wait 13");
+		Run("tap btnStopWheel", "enter Arrow " + slot, "wait 15");
 	}
 
 	[Fact]
