@@ -66,10 +66,6 @@ public class SummaryScreen : MonoBehaviour {
 		if(_btn != null) _btn.OnTap();
 	}
 
-	void OnDestroy(){
-		EasyTouch.On_SimpleTap -= OnTap;
-	}
-
 	void RideAgain(){
 		EasyTouch.On_SimpleTap -= OnTap;
 		GameController.instance.ResetGame();

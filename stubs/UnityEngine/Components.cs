@@ -160,11 +160,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1;
 		public bool loop;
 		[NonSerialized] bool playing;
-
-		public bool isPlaying { get { return playing; } }
 
 		public void Play()
 		{
@@ -244,7 +241,6 @@ namespace UnityEngine
 		[NonSerialized] int nextEvent;
 
 		public AnimationClip clip { get { return clips.FirstOrDefault(); } }
-		public bool isPlaying { get { return playing != null; } }
 
 		public bool Play() { return clip != null && Play(clip.name); }
 

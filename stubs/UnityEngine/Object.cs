@@ -2,7 +2,6 @@
 // the object tree, its components, Unity's null for destroyed objects, cloning and the lifecycle
 // messages that Engine runs.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -28,7 +27,6 @@ namespace UnityEngine
 		public override string ToString() { return name; }
 
 		public static void Destroy(Object o) { Engine.Destroy(o); }
-		public static void Destroy(Object o, float t) { Engine.Destroy(o); }
 		public static void DontDestroyOnLoad(Object o) { }
 
 		public static Object Instantiate(Object original)
@@ -162,10 +160,8 @@ namespace UnityEngine
 		public GameObject gameObject { get { return _gameObject; } internal set { _gameObject = value; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 
@@ -206,7 +202,7 @@ namespace UnityEngine
 		public static void print(object message) { Debug.Log(message); }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		[NonSerialized] internal Transform _parent;
 		[NonSerialized] internal List<Transform> children = new List<Transform>();
@@ -250,8 +246,6 @@ namespace UnityEngine
 		{
 			return children.FirstOrDefault(c => c.name == childName && !c.destroyed);
 		}
-
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		/// <summary>
 		/// The path from the root, as the stand-in prints it.

@@ -65,7 +65,7 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != typeof(Object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
 					if (!f.IsPublic && t.Namespace != "UnityEngine") continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
