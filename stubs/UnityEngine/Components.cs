@@ -237,6 +237,7 @@ namespace UnityEngine
 	{
 		public List<AnimationClip> clips = new List<AnimationClip>();
 		[NonSerialized] AnimationClip playing;
+		[NonSerialized] List<AnimationEvent> events;
 		[NonSerialized] float time;
 		[NonSerialized] int nextEvent;
 
@@ -249,6 +250,7 @@ namespace UnityEngine
 			AnimationClip found = clips.FirstOrDefault(c => c.name == animation);
 			if (found == null) return false;
 			playing = found;
+			events = found.events.OrderBy(e => e.time).ToList();
 			time = 0;
 			nextEvent = 0;
 			return true;
@@ -266,7 +268,6 @@ namespace UnityEngine
 			time += dt;
 			while (playing == current)
 			{
-				List<AnimationEvent> events = current.events.OrderBy(e => e.time).ToList();
 				if (nextEvent < events.Count && events[nextEvent].time <= time)
 				{
 					Engine.SendAll(gameObject, events[nextEvent++].functionName, false);
