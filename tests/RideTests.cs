@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -92,16 +94,21 @@ public class RideTests : RideTest
 	}
 
 	[Fact]
-	public void LeavingARecycleTriggerRecyclesTheOldestTileOnce()
+	public void LeavingEachTilesRecycleTriggerInTurnLaysOneTileAhead()
 	{
 		StartRide();
-		Transform oldest = GameObject.Find("RecycleTrigger").transform.parent;
-		float end = TileManager.instance.GetCurTerrainEnd().z;
-		Run("exit Rider RecycleTrigger", "exit Rider RecycleTrigger");
-		Assert.Equal(end, oldest.position.z);
-		Assert.Equal(end + 40, TileManager.instance.GetCurTerrainEnd().z);
-		Run("wait 2.5", "exit Rider RecycleTrigger");
-		Assert.Equal(end + 80, TileManager.instance.GetCurTerrainEnd().z);
+		List<SingleTerrainTag> used = (List<SingleTerrainTag>)typeof(WorldFactoryForward)
+			.GetField("used", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(TileManager.instance);
+		for (int i = 0; i < 6; i++)
+		{
+			GameObject trigger = used[1].transform.Find("RecycleTrigger").gameObject;
+			for (int w = 0; w < 60 && Rider.transform.position.z < trigger.transform.position.z; w++) Run("wait 0.1");
+			float end = TileManager.instance.GetCurTerrainEnd().z;
+			Engine.Contact("exit", Rider.characterGo, trigger);
+			Engine.Contact("exit", Rider.characterGo, trigger);
+			Assert.Equal(end + 100, TileManager.instance.GetCurTerrainEnd().z);
+			Assert.True(end > Rider.transform.position.z + 100);
+		}
 	}
 
 	[Theory]

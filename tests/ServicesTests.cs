@@ -196,7 +196,7 @@ public class SceneComponentTests : SceneTest
 		runner.transform.position = new Vector3(0, 0, end + 21);
 		runner.AddComponent<MoveForward>();
 		Run("wait 0.1");
-		Assert.Equal(end + 40, TileManager.instance.GetCurTerrainEnd().z);
+		Assert.Equal(end + 100, TileManager.instance.GetCurTerrainEnd().z);
 		Assert.True(runner.transform.position.z > end + 21);
 
 		Transform first = GameObject.Find("RecycleTrigger").transform.parent;

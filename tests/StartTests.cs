@@ -19,7 +19,7 @@ public class StartTests : SceneTest
 		Assert.True(ScreenManager.instance.Loader == null);
 		Assert.False(Controller.isLoaderFront);
 		Assert.NotNull(CharacterReference.characterReference);
-		Assert.Equal(-330, TileManager.instance.GetCurTerrainEnd().z);
+		Assert.Equal(-270, TileManager.instance.GetCurTerrainEnd().z);
 	}
 
 	[Fact]

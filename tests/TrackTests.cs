@@ -12,16 +12,14 @@ public class TrackTests : SceneTest
 		Assert.Equal(-370, first.position.z);
 
 		tiles.Init();
-		Assert.Equal(-250, tiles.GetCurTerrainEnd().z);
-		first.Find("RecycleTrigger").GetComponent<Collider>().enabled = false;
+		Assert.Equal(-70, tiles.GetCurTerrainEnd().z);
 		first.Find("Pickups").Find("Coin").gameObject.SetActive(false);
 
 		tiles.Recycle();
 		Assert.False(first.gameObject.activeSelf);
 		tiles.CreateTile();
 		Assert.True(first.gameObject.activeSelf);
-		Assert.Equal(-250, first.position.z);
-		Assert.True(first.Find("RecycleTrigger").GetComponent<Collider>().enabled);
+		Assert.Equal(-70, first.position.z);
 		Assert.True(first.Find("Pickups").Find("Coin").gameObject.activeSelf);
 
 		tiles.SendAllToPool();

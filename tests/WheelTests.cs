@@ -74,5 +74,8 @@ public class WheelTests : RideTest
 		Run("enter Rider " + explosive);
 		Assert.True(pelvis.velocity.z > before + 15);
 		Assert.False(placed.collider.enabled);
+		Printed();
+		Run("wait 1.5", "enter Rider " + explosive);
+		Assert.DoesNotContain("[sound] explosion", Printed());
 	}
 }

@@ -269,10 +269,12 @@ namespace UnityEngine
 
 		/// <summary>
 		/// A contact between a and b, delivered to both as Unity does: "enter" and "exit" for
-		/// triggers, "hit" for a collision.
+		/// triggers, "hit" for a collision. A disabled collider takes part in no contact.
 		/// </summary>
 		public static void Contact(string kind, GameObject a, GameObject b)
 		{
+			Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
+			if ((ca != null && !ca.enabled) || (cb != null && !cb.enabled)) return;
 			Deliver(kind, a, b);
 			Deliver(kind, b, a);
 			Flush();
