@@ -42,16 +42,17 @@ public class SummaryScreen : MonoBehaviour {
 			gController.userInfo.HighScore = meters;
 		SetText(txtHighScore, txtHighScoreS, gController.userInfo.HighScore.ToString());
 
-		picture.SetActive(data.isPictureTaken);
-		if(data.isPictureTaken)
-			picture.renderer.material.mainTexture = gController.DisplayPic();
-
 		btnRideAgain.onTapAction = RideAgain;
 		btnShare.onTapAction = Share;
 		EasyTouch.On_SimpleTap += OnTap;
 
 		gController.Hidebanner(false);
 		gController.ShowInterstitial();
+
+		// The picture is read last: a capture not written yet leaves the screen working.
+		picture.SetActive(data.isPictureTaken);
+		if(data.isPictureTaken)
+			picture.renderer.material.mainTexture = gController.DisplayPic();
 	}
 
 	void SetText(tk2dTextMesh text, tk2dTextMesh shadow, string value){

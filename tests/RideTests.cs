@@ -192,15 +192,30 @@ public class RideTests : RideTest
 	public void ThePictureIsSavedToTheGalleryAndShownAtTheSummary()
 	{
 		StartRide();
-		Run("tap btnTakePic");
-		Assert.False(GameObject.Find("btnPause").GetComponent<MeshRenderer>().enabled);
-		Run("wait 0.3");
-		Assert.True(GameObject.Find("btnPause").GetComponent<MeshRenderer>().enabled);
+		Assert.Null(GameObject.Find("btnTakePic"));
+		Run("hit Horse LowObstacle", "wait 0.5", "tap btnTakePic");
+		Assert.Null(GameObject.Find("DeadHud"));
+		Assert.False(GameObject.Find("btnRec").GetComponent<MeshRenderer>().enabled);
+		Run("wait 1.5");
+		Assert.True(GameObject.Find("btnRec").GetComponent<MeshRenderer>().enabled);
 		Assert.True(File.Exists(Path.Combine(save, "HorseRider.png")));
 		Assert.True(File.Exists(Path.Combine(save, "Gallery", "HorseRider.png")));
-		CrashAndSkip();
+		Run("tap btnSkip", "tap btnSkip", "wait 0.5");
 		Texture2D shown = (Texture2D)GameObject.Find("Summary(Clone)/Picture").renderer.material.mainTexture;
 		Assert.Equal(Screen.width, shown.width);
+	}
+
+	[Fact]
+	public void APictureStillPendingAtTheRoundsEndGivesOneSummaryThatRidesAgain()
+	{
+		StartRide();
+		Run("enter Horse Coin", "hit Horse LowObstacle", "wait 0.5");
+		int coins = Controller.userInfo.Coins;
+		Run("tap btnTakePic", "key escape", "key escape", "wait 2");
+		Assert.Equal(coins + 1, Controller.userInfo.Coins);
+		Run("tap btnRideAgain", "wait 0.5");
+		Assert.NotNull(GameObject.Find("Home(Clone)"));
+		Assert.Null(GameObject.Find("Summary(Clone)"));
 	}
 
 	[Fact]

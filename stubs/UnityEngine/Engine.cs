@@ -221,7 +221,7 @@ namespace UnityEngine
 			foreach (Timer t in timers.Where(t => t.due <= (t.scaled ? scaledTime : unscaledTime)).ToList())
 			{
 				timers.Remove(t);
-				if (t.owner == null || !t.owner.destroyed) t.action();
+				if (ReferenceEquals(t.owner, null) || !t.owner.destroyed) t.action();
 			}
 			foreach (GameObject go in objects.ToList())
 				if (!go.destroyed && go.activeInHierarchy)
