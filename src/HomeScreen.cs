@@ -62,6 +62,7 @@ public class HomeScreen : MonoBehaviour {
 	void  OnDestroy ()
 	{
 		GameController.ChangeLang -= SetLang;
+		AppEngagePluginManager.nGageRewardEvent -= HandlenGageRewardEvent;
 	}
 
 	/// <summary>

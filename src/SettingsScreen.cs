@@ -149,6 +149,10 @@ public class SettingsScreen : UnityEngine.MonoBehaviour {
 		ScreenManager.instance.OpenTutorial(false);
 	}
 
+	public void ReturnFromTutorial(){
+		_isVisible=true;
+	}
+
 	private void Music(){
 		GameController.instance.userInfo.HasMusic=!GameController.instance.userInfo.HasMusic;
 		musicCheck.SetActive(GameController.instance.userInfo.HasMusic);

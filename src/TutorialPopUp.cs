@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Shows the tutorial texts; closing it destroys it and, when it was opened by the first ride, ends
-/// the pause that the ride started with.
+/// the pause that the ride started with, else hands the input back to the settings that opened it.
 /// </summary>
 public class TutorialPopUp : MonoBehaviour {
 
@@ -28,9 +28,13 @@ public class TutorialPopUp : MonoBehaviour {
 
 	void Close(){
 		EasyTouch.On_SimpleTap -= OnTap;
-		GameController.instance.isPopUpFront = false;
-		if(_returnPause)
+		if(_returnPause){
+			GameController.instance.isPopUpFront = false;
 			GameController.instance.pause = false;
+		}else{
+			// Opened by the settings, which stay in front and take the input back.
+			GameObject.Find("SetingsPopUp(Clone)").GetComponent<SettingsScreen>().ReturnFromTutorial();
+		}
 		Destroy(gameObject);
 	}
 }

@@ -36,6 +36,9 @@ public class SettingsTests : RideTest
 		Assert.Contains("TutorialPopUp(Clone)/txtCharTut: Swipe over the screen to control your rider!", Printed());
 		Run("tap TutorialPopUp(Clone)/btnClose", "wait 0.2");
 		Assert.Null(GameObject.Find("TutorialPopUp(Clone)"));
+		Assert.True(Controller.isPopUpFront);
+		Run("tap SetingsPopUp(Clone)/Content/btnClose", "wait 0.3");
+		Assert.Null(GameObject.Find("SetingsPopUp(Clone)"));
 	}
 
 	[Fact]
@@ -48,7 +51,7 @@ public class SettingsTests : RideTest
 		Run("tap btnClose", "wait 0.3");
 		Assert.False(Controller.pause);
 
-		Run("pause", "wait 0.3");
+		Run("pause", "wait 0.3", "tap btnTutorial", "wait 0.2", "tap TutorialPopUp(Clone)/btnClose", "wait 0.2");
 		Assert.True(Controller.pause);
 		Run("tap btnHome", "wait 0.3");
 		Assert.False(Controller.isGameStarted);
@@ -119,7 +122,7 @@ public class MyStuffTests : SceneTest
 	}
 
 	[Fact]
-	public void AHatIsBoughtAfterTheConfirmAndEquippedOnTheRiderOnLeaving()
+	public void AHatAndAHorseAreBoughtAfterTheConfirmAndEquippedOnTheRiderOnLeaving()
 	{
 		OpenMyStuff(5000);
 		Run("tap btnCharHat", "wait 0.3", "tap btnNext", "wait 0.6");
@@ -137,10 +140,13 @@ public class MyStuffTests : SceneTest
 		Assert.Contains(hat, Controller.userInfo.hatProductsOwned);
 		Assert.Same(hat, Controller.userInfo.SelectedHat);
 		Assert.True(GameObject.Find("Selected") != null);
+		Run("tap btnHorse", "wait 0.3", "tap btnNext", "wait 0.6", "tap btnBuy", "wait 0.3", "tap btnYes", "wait 0.3");
+		Assert.Equal(1000, Controller.userInfo.Coins);
 
 		Run("tap btnHome", "wait 0.3");
 		Assert.NotNull(GameObject.Find("Home(Clone)"));
 		Assert.NotNull(GameObject.Find("Rider/Bip001 Head/HatPH/hat02(Clone)"));
+		Assert.Equal("horse02", CharacterReference.characterReference.miscPos.horseMat.mainTexture.name);
 	}
 
 	[Fact]

@@ -83,6 +83,8 @@ public class RideTests : RideTest
 	public void PickupsCountOnTheHudAndDisappear()
 	{
 		StartRide();
+		foreach (string counter in new[] { "txtCoins", "txtCoins2", "txtSherrif", "txtSherrif2" })
+			Assert.Equal("0", GameObject.Find(counter).GetComponent<tk2dTextMesh>().text);
 		GameObject coin = GameObject.Find("Coin");
 		Run("enter Horse Coin", "enter Horse Gold", "enter Horse SheriffStar");
 		Assert.False(coin.activeSelf);

@@ -114,7 +114,7 @@ public class ServicesTests : RideTest
 	public void APendingRewardIsCreditedOnceWithTheCoinsGift()
 	{
 		Start();
-		Run("wait 1", "resume", "resume");
+		Run("wait 1", "resume", "tap btnShop", "wait 0.5", "tap btnHome", "wait 0.5", "resume");
 		Assert.Contains("[rewards] no pending rewards", Printed());
 		AppEngagePluginManager.Reward(300, "token");
 		AppEngagePluginManager.Reward(300, "token");
