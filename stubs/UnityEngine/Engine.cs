@@ -275,14 +275,13 @@ namespace UnityEngine
 		{
 			Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
 			if ((ca != null && !ca.enabled) || (cb != null && !cb.enabled)) return;
-			Deliver(kind, a, b);
-			Deliver(kind, b, a);
+			Deliver(kind, a, cb);
+			Deliver(kind, b, ca);
 			Flush();
 		}
 
-		static void Deliver(string kind, GameObject to, GameObject other)
+		static void Deliver(string kind, GameObject to, Collider c)
 		{
-			Collider c = other.GetComponent<Collider>();
 			if (kind == "hit") SendAll(to, "OnCollisionEnter", false, new Collision { collider = c });
 			else SendAll(to, kind == "enter" ? "OnTriggerEnter" : "OnTriggerExit", false, c);
 		}
