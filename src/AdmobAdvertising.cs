@@ -120,13 +120,18 @@ public class AdmobAdvertising : Advertising
 	}
 
 	/// <summary>
-	/// Same pattern as the banner: every request creates a new ad object with fresh handlers.
+	/// Every request creates a new ad object with fresh handlers; the one before is destroyed.
 	/// </summary>
 	protected override void VRequestInterstitial()
 	{
 		base.VRequestInterstitial();
 
 		string adUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
+
+		if(this.interstitial != null)
+		{
+			this.interstitial.Destroy();
+		}
 
 		// Initialize InterstitialAd.
 		this.interstitial = new InterstitialAd(adUnitId);

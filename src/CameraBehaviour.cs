@@ -27,7 +27,7 @@ public class CameraBehaviour : MonoBehaviour {
 		}
 
 
-		initialTransform = new Quaternion(20,360,0, 0);
+		initialTransform = Quaternion.Euler(20,360,0);
 
 		// EnableOrbit retargets to the rider's spine, so CharacterReference must be set first.
 		DisableOrbit();

@@ -108,7 +108,7 @@ public class Collisions : MonoBehaviour {
 	private void OnTriggerEnter(Collider c)
 	{
 
-		if (!gController.isGameStarted)
+		if (gController == null || !gController.isGameStarted)
 			return;
 		
 
@@ -209,7 +209,7 @@ public class Collisions : MonoBehaviour {
 	private void OnTriggerExit(Collider c)
 	{
 
-		if (!gController.isGameStarted)
+		if (gController == null || !gController.isGameStarted)
 			return;
 				
 

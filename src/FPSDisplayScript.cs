@@ -8,20 +8,20 @@ public class FPSDisplayScript : MonoBehaviour {
 	public GUIStyle textStyle;
 
 	void Start () {
-		timeA = Time.timeSinceLevelLoad;
+		timeA = Time.time;
 		DontDestroyOnLoad (this);
 	}
 	
 	
 	void Update () {
 		// Counts frames in windows of just over one second.
-		if(Time.timeSinceLevelLoad - timeA <= 1)
+		if(Time.time - timeA <= 1)
 			fps += 1;
 		else {
 			// The +1 counts the frame that closes the window; the total is shown until the next
 			// window ends.
 			lastFPS = fps + 1;
-			timeA = Time.timeSinceLevelLoad;
+			timeA = Time.time;
 			fps = 0;
 		}
 		

@@ -68,10 +68,6 @@ public class GameController : MonoBehaviour
 
 	public void Awake()
 	{
-		Application.targetFrameRate = 60;
-		Time.timeScale = 0.9f;
-		Time.fixedDeltaTime *= 0.9f;
-		Time.maximumDeltaTime *= 0.9f;
 	    if(instance == null)
 	    {
 	    	instance = this;
@@ -79,7 +75,12 @@ public class GameController : MonoBehaviour
 	    else
 	    {
 	    	GameObject.Destroy(this.gameObject);
+	    	return;
 	    }
+		Application.targetFrameRate = 60;
+		Time.timeScale = 0.9f;
+		Time.fixedDeltaTime *= 0.9f;
+		Time.maximumDeltaTime *= 0.9f;
 	    
 	    fixedDelta = Time.fixedDeltaTime;
 	    maximumDelta = Time.maximumDeltaTime;

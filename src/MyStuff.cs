@@ -451,11 +451,12 @@ public class MyStuff : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shift is relative to where the row is now; e.g. indexS 2 moves it 525 units left.
+	/// Moves the row so the product sits at initialTransform, as ResetPHTransform does; e.g. indexS 2
+	/// gives x = -350.
 	/// </summary>
 	void SetCharTxt(ProductComponent prod){
-		int x = (prod.indexS + 1) * 175;
-		iTween.MoveTo(productPH.gameObject, new Vector3(productPH.position.x - x, productPH.position.y, productPH.position.z), 0.3f);
+		int x = prod.indexS * 175;
+		iTween.MoveTo(productPH.gameObject, new Vector3(initialTransform.x - x, productPH.position.y, productPH.position.z), 0.3f);
 		misCharPos.SetPreviewCharacter(prod.product);
 	}
 

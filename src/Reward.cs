@@ -116,8 +116,11 @@ public class Reward : MonoBehaviour{
 			specialRewardProd=c.products.allProducts[ramdonProduct];
 			icon.SetSprite(specialRewardProd.ida);
 		}
-		else{
+		else if(c.products.allProducts.Exists(p=>!c.userInfo.allProductsOwned.Contains(p))){
 			FindSpecialReward();
+		}
+		else{
+			CoinSpecial();
 		}
 
 	}

@@ -3,7 +3,9 @@ using UnityEngine;
 public class ScreenShot{
 	Texture2D hRpic;
 
-	public ScreenShot(){}
+	public ScreenShot(){
+		hRpic=new Texture2D(2,2,UnityEngine.TextureFormat.RGB24,false);
+	}
 
 	public void TakeScreenShot(){
 		string sdPath=SDpath();

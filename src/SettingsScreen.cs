@@ -201,6 +201,7 @@ public class SettingsScreen : UnityEngine.MonoBehaviour {
 	}
 	private void CloseScreen(){
 		UnsuscribeEvents();
+		GameController.ChangeLang-=SetLang;
 		UnityEngine.Time.timeScale=.85f;
 
 		GameController.instance.isPopUpFront=false;

@@ -46,8 +46,10 @@ public class UserInfo  {
 
 		allProductsOwned.Add(GameController.instance.products.charProducts[0]);
 		allProductsOwned.Add(GameController.instance.products.hatProducts[0]);
+		allProductsOwned.Add(GameController.instance.products.horseProducts[0]);
 		productsIdsOwned.Add(GameController.instance.products.charProducts[0].ida);
 		productsIdsOwned.Add(GameController.instance.products.hatProducts[0].ida);
+		productsIdsOwned.Add(GameController.instance.products.horseProducts[0].ida);
 	}
 
 	public int HighScore { 

@@ -174,7 +174,9 @@ public class MyStuffTests : SceneTest
 		Assert.Equal(-525, GameObject.Find("ProductPH").transform.position.x);
 		Assert.Equal("horse04", GameObject.Find("MyStuff(Clone)").GetComponent<MyStuff>().misCharPos.horseMat.mainTexture.name);
 
-		Run("tap btnCharacter", "wait 0.3", "tap btnCharMask", "wait 0.3");
+		Run("tap btnCharacter", "wait 0.3", "tap ProductComponent(Clone)", "wait 0.6");
+		Assert.Equal(0, GameObject.Find("ProductPH").transform.position.x);
+		Run("tap btnCharMask", "wait 0.3");
 		Assert.True(GameObject.Find("CharacterButtons") != null);
 		Assert.Equal("mask01", GameObject.Find("PreviewRider/MaskPH").transform.Find("mask01(Clone)").name.Replace("(Clone)", ""));
 	}

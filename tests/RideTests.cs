@@ -210,11 +210,14 @@ public class RideTests : RideTest
 	[Fact]
 	public void APictureStillPendingAtTheRoundsEndGivesOneSummaryThatRidesAgain()
 	{
+		Directory.CreateDirectory(save);
+		File.WriteAllBytes(Path.Combine(save, "HorseRider.png"), new Texture2D(4, 4, TextureFormat.RGB24, false).EncodeToPNG());
 		StartRide();
 		Run("enter Horse Coin", "hit Horse LowObstacle", "wait 0.5");
 		int coins = Controller.userInfo.Coins;
 		Run("tap btnTakePic", "key escape", "key escape", "wait 2");
 		Assert.Equal(coins + 1, Controller.userInfo.Coins);
+		Assert.Equal(4, ((Texture2D)GameObject.Find("Summary(Clone)/Picture").renderer.material.mainTexture).width);
 		Run("tap btnRideAgain", "wait 0.5");
 		Assert.NotNull(GameObject.Find("Home(Clone)"));
 		Assert.Null(GameObject.Find("Summary(Clone)"));

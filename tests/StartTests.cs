@@ -23,6 +23,21 @@ public class StartTests : SceneTest
 	}
 
 	[Fact]
+	public void ASecondControllerLeavesTheFirstAndTheTimeStepAsTheyAre()
+	{
+		Start();
+		Run("wait 1");
+		GameController first = Controller;
+		float step = Time.fixedDeltaTime;
+		Printed();
+		new GameObject("GameController").AddComponent<GameController>();
+		Run("wait 0.1");
+		Assert.Same(first, Controller);
+		Assert.Equal(step, Time.fixedDeltaTime);
+		Assert.DoesNotContain("[ad]", Printed());
+	}
+
+	[Fact]
 	public void ASavedLanguageTextsTheHomeScreen()
 	{
 		Start();

@@ -52,6 +52,12 @@ public class WheelTests : RideTest
 		Spin("Slot4");
 		Assert.Contains(special.specialRewardProd, Controller.userInfo.allProductsOwned);
 		Assert.True(GameObject.Find("GiftPopUp(Clone)/Content/SpecialGift") != null);
+
+		foreach (Product product in Controller.products.allProducts)
+			if (!Controller.userInfo.allProductsOwned.Contains(product)) Controller.userInfo.BuyItem(product, true);
+		special.FindSpecialReward();
+		Assert.Null(special.specialRewardProd);
+		Assert.InRange(special.coinReward, 1000, 1500);
 	}
 
 	[Theory]

@@ -151,6 +151,16 @@ namespace UnityEngine
 			if (!ReferenceEquals(o, null) && !o.destroyed && !toDestroy.Contains(o)) toDestroy.Add(o);
 		}
 
+		/// <summary>
+		/// A script destroyed before its first frame never gets Start.
+		/// </summary>
+		static bool DestroyPending(MonoBehaviour mb)
+		{
+			if (toDestroy.Contains(mb)) return true;
+			for (Transform t = mb.transform; t != null; t = t.parent) if (toDestroy.Contains(t.gameObject)) return true;
+			return false;
+		}
+
 		static void Flush()
 		{
 			while (toDestroy.Count > 0)
@@ -199,7 +209,7 @@ namespace UnityEngine
 			Time.frameDelta = dt;
 			foreach (MonoBehaviour mb in Running())
 			{
-				if (mb.started || mb.destroyed) continue;
+				if (mb.started || mb.destroyed || DestroyPending(mb)) continue;
 				mb.started = true;
 				Send(mb, "Start");
 			}
