@@ -386,13 +386,13 @@ public class GameController : MonoBehaviour
 		// Every value is a tag in one encrypted file under the same password. LoadData must use
 		// identical tag names.
 		ES2.Save(userInfo.Coins, "usr.txt?tag=coins&encrypt=true&password=SAVE_PASSWORD_PLACEHOLDER");
-		ES2.Save(userInfo.SelectedChar.ida, "usr.txt?tag=SelectedChar&encrypt=true&password=SAVE_PASSWORD_PLACEHOLDER");
-		ES2.Save(userInfo.SelectedHorse.ida, "usr.txt?tag=SelectedHorse&encrypt=true&password=SAVE_PASSWORD_PLACEHOLDER");
-		ES2.Save(userInfo.SelectedHat.ida, "usr.txt?tag=SelectedHat&encrypt=true&password=SAVE_PASSWORD_PLACEHOLDER");
+		ES2.Save(userInfo.SelectedChar.id, "usr.txt?tag=SelectedChar&encrypt=true&password=SAVE_PASSWORD_PLACEHOLDER");
+		ES2.Save(userInfo.SelectedHorse.id, "usr.txt?tag=SelectedHorse&encrypt=true&password=SAVE_PASSWORD_PLACEHOLDER");
+		ES2.Save(userInfo.SelectedHat.id, "usr.txt?tag=SelectedHat&encrypt=true&password=SAVE_PASSWORD_PLACEHOLDER");
 		ES2.Save(userInfo.TryToLogFacebook, "usr.txt?tag=TryToLogFacebook&encrypt=true&password=SAVE_PASSWORD_PLACEHOLDER");
 		// The mask is written only when one is selected, so its tag can be absent on load.
 		if(userInfo.SelectedMask != null)
-		ES2.Save(userInfo.SelectedMask.ida, "usr.txt?tag=SelectedMask&encrypt=true&password=SAVE_PASSWORD_PLACEHOLDER");
+		ES2.Save(userInfo.SelectedMask.id, "usr.txt?tag=SelectedMask&encrypt=true&password=SAVE_PASSWORD_PLACEHOLDER");
 		ES2.Save(userInfo.productsIdsOwned, "usr.txt?tag=productsOwned&encrypt=true&password=SAVE_PASSWORD_PLACEHOLDER");
 		
 		ES2.Save(userInfo.hasAdsPurchase, "usr.txt?tag=adsPurchased2&encrypt=true&password=SAVE_PASSWORD_PLACEHOLDER");

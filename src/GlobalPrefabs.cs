@@ -22,7 +22,7 @@ public class GlobalPrefabs : MonoBehaviour {
 
 	/// <summary>
 	/// Outside preview the product must be owned; otherwise this logs and returns null, as it does
-	/// when no texture name matches prod.ida.
+	/// when no texture name matches prod.id.
 	/// </summary>
 	public Texture2D GetCurrentCharTex(Product prod, bool isPreview){
 		if(!isPreview){
@@ -35,7 +35,7 @@ public class GlobalPrefabs : MonoBehaviour {
 		foreach (Texture2D t in charTextures)
 		{
 			// Matching is by asset name, so a texture must be named exactly like the product id.
-			if(t.name == prod.ida) return t;
+			if(t.name == prod.id) return t;
 		}
 		
 		return null;
@@ -50,7 +50,7 @@ public class GlobalPrefabs : MonoBehaviour {
 		
 		foreach (Texture2D t in horseTextures)
 		{
-			if(t.name == prod.ida) return t;
+			if(t.name == prod.id) return t;
 		}
 		
 		return null;
@@ -68,7 +68,7 @@ public class GlobalPrefabs : MonoBehaviour {
 		
 		foreach (GameObject g in hats)
 		{
-			if(g.name == prod.ida){
+			if(g.name == prod.id){
 				hatOut = g;
 				return;
 			}
@@ -89,7 +89,7 @@ public class GlobalPrefabs : MonoBehaviour {
 		
 		foreach (GameObject g in masks)
 		{
-			if(g.name == prod.ida){
+			if(g.name == prod.id){
 				maskOut = g;
 				return;
 			}

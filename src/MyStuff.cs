@@ -257,8 +257,8 @@ public class MyStuff : MonoBehaviour {
 	/// </summary>
 	void Buy(){
 		previewCamera.enabled = false;
-		if(GameController.instance.userInfo.CanBuy(products[index].product.pricea)) {
-			ScreenManager.instance.OpenPopUp("txtPurchase", "txtPurchaseDes", products[index].product.pricea, BuyNow, NoAction);
+		if(GameController.instance.userInfo.CanBuy(products[index].product.price)) {
+			ScreenManager.instance.OpenPopUp("txtPurchase", "txtPurchaseDes", products[index].product.price, BuyNow, NoAction);
         } else {
 			ScreenManager.instance.OpenPopUp("txtNotEnought", "txtNotEnoughtDes", 0, GoShop, NoAction);
         }
@@ -269,7 +269,7 @@ public class MyStuff : MonoBehaviour {
 	/// before CheckButton and Select so the new item shows as bought and gets equipped.
 	/// </summary>
 	void BuyNow(){
-		GameController.instance.LogEvent("MyStuff@ProductBougth: [" + products[index].product.namea + "]|| User Coins: [" + GameController.instance.userInfo.Coins + "]");
+		GameController.instance.LogEvent("MyStuff@ProductBougth: [" + products[index].product.name + "]|| User Coins: [" + GameController.instance.userInfo.Coins + "]");
 		previewCamera.enabled = true;
 		GameController.instance.UnlockAchievement("FIRST_PURCHASE_ACHIEVEMENT_ID");
 		GameController.instance.userInfo.BuyItem(products[index].product, false);
@@ -336,7 +336,7 @@ public class MyStuff : MonoBehaviour {
 				prodComponent.Fill(SetCharTxt, i, GameController.instance.products.charProducts[i]);
 				products.Add(prodComponent);
 				// A prefab counts as equipped when its name equals the product id.
-				if(GlobalPrefabs.instance.charTextures[i].name == GameController.instance.userInfo.SelectedChar.ida){
+				if(GlobalPrefabs.instance.charTextures[i].name == GameController.instance.userInfo.SelectedChar.id){
 					index = i;
 				}
 				distance += 175;
@@ -352,7 +352,7 @@ public class MyStuff : MonoBehaviour {
 				ProductComponent prodComponent = prod.GetComponent<ProductComponent>();
 				prodComponent.Fill(SetCharHat, i, GameController.instance.products.hatProducts[i]);
 				products.Add(prodComponent);
-				if(GlobalPrefabs.instance.hats[i].name == GameController.instance.userInfo.SelectedHat.ida){
+				if(GlobalPrefabs.instance.hats[i].name == GameController.instance.userInfo.SelectedHat.id){
 					index = i;
 				}
 				distance += 175;
@@ -369,7 +369,7 @@ public class MyStuff : MonoBehaviour {
 				products.Add(prodComponent);
 				// When no mask is equipped, index stays 0.
 				if(GameController.instance.userInfo.SelectedMask != null){
-					if(GlobalPrefabs.instance.masks[i].name == GameController.instance.userInfo.SelectedMask.ida){
+					if(GlobalPrefabs.instance.masks[i].name == GameController.instance.userInfo.SelectedMask.id){
 						index = i;
 					}
 				}
@@ -387,7 +387,7 @@ public class MyStuff : MonoBehaviour {
 				ProductComponent prodComponent = prod.GetComponent<ProductComponent>();
 				prodComponent.Fill(SetHorse, i, GameController.instance.products.horseProducts[i]);
 				products.Add(prodComponent);
-				if(GameController.instance.userInfo.horseProductsOwned != null) if(GlobalPrefabs.instance.horseTextures[i].name == GameController.instance.userInfo.SelectedHorse.ida){
+				if(GameController.instance.userInfo.horseProductsOwned != null) if(GlobalPrefabs.instance.horseTextures[i].name == GameController.instance.userInfo.SelectedHorse.id){
 					index = i;
 				}
 				products[index].Tap();
@@ -446,7 +446,7 @@ public class MyStuff : MonoBehaviour {
 		btnSelect.gameObject.SetActive(product.owned && !GameController.instance.userInfo.CheckIfIsOneOfSelected(product.product));
 		btnBuy.gameObject.SetActive(!product.owned);
 		if(!product.owned) {
-			btnBuy.SetText(product.product.pricea.ToString());
+			btnBuy.SetText(product.product.price.ToString());
         }
 	}
 

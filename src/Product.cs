@@ -5,15 +5,15 @@ using UnityEngine;
 /// collection is char, hat, mask or horse.
 /// </summary>
 public class Product {
-	public string ida;
-	public int pricea;
-	public string namea;
+	public string id;
+	public int price;
+	public string name;
 	public string collection;
 
-	public Product(string id, int price, string name, string collectiona){
-		ida = id;
-		pricea = price;
-		namea = name;
-		collection = collectiona;
+	public Product(string id, int price, string name, string collection){
+		this.id = id;
+		this.price = price;
+		this.name = name;
+		this.collection = collection;
 	}
 }

@@ -18,7 +18,7 @@ public class ProductComponent : MonoBehaviour {
 	public void Fill(Action<ProductComponent> callback, int index, Product producto){
 		indexS = index;
 		product = producto;
-		sprite.SetSprite(product.namea);
+		sprite.SetSprite(product.name);
 		if(product.collection == "char"){
 			owned = GameController.instance.userInfo.charProductsOwned.Contains(product);
 		} else if(product.collection == "hat"){
@@ -28,10 +28,10 @@ public class ProductComponent : MonoBehaviour {
 		} else if(product.collection == "horse"){
 			owned = GameController.instance.userInfo.horseProductsOwned.Contains(product);
 		}
-		idN = product.ida;
+		idN = product.id;
 		callbackC = callback;
-		productName = product.namea;
-		sprite.SetSprite(product.ida);
+		productName = product.name;
+		sprite.SetSprite(product.id);
 	}
 
 	/// <summary>

@@ -48,7 +48,7 @@ public class Products {
 		allProducts.AddRange(horseProducts);
 
 		for(int i = 0; i < allProducts.Count; i++){
-			productsDic.Add(allProducts[i].ida, allProducts[i]);
+			productsDic.Add(allProducts[i].id, allProducts[i]);
 		}
 	}
 }

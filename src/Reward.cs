@@ -114,7 +114,7 @@ public class Reward : MonoBehaviour{
 		int ramdonProduct=UnityEngine.Random.Range(0,allProductsCount);
 		if(!c.userInfo.allProductsOwned.Contains(c.products.allProducts[ramdonProduct])){
 			specialRewardProd=c.products.allProducts[ramdonProduct];
-			icon.SetSprite(specialRewardProd.ida);
+			icon.SetSprite(specialRewardProd.id);
 		}
 		else if(c.products.allProducts.Exists(p=>!c.userInfo.allProductsOwned.Contains(p))){
 			FindSpecialReward();

@@ -90,7 +90,7 @@ public class StarScreen : MonoBehaviour {
             }
             else
             {
-								GameController.instance.LogEvent("SpecialReward: "+reward.specialRewardProd.namea+"");
+								GameController.instance.LogEvent("SpecialReward: "+reward.specialRewardProd.name+"");
                 SetSpecialPrize(reward.specialRewardProd);
             }
         }
@@ -155,7 +155,7 @@ public class StarScreen : MonoBehaviour {
     private void SetSpecialPrize(Product product)
     {
         GameController.instance.userInfo.BuyItem(product, true);
-        ScreenManager.instance.OpenGiftPopUp("special", SetUserCoins, product.ida, false);
+        ScreenManager.instance.OpenGiftPopUp("special", SetUserCoins, product.id, false);
     }
 
     private void CoinPopUp(int coins)

@@ -47,9 +47,9 @@ public class UserInfo  {
 		allProductsOwned.Add(GameController.instance.products.charProducts[0]);
 		allProductsOwned.Add(GameController.instance.products.hatProducts[0]);
 		allProductsOwned.Add(GameController.instance.products.horseProducts[0]);
-		productsIdsOwned.Add(GameController.instance.products.charProducts[0].ida);
-		productsIdsOwned.Add(GameController.instance.products.hatProducts[0].ida);
-		productsIdsOwned.Add(GameController.instance.products.horseProducts[0].ida);
+		productsIdsOwned.Add(GameController.instance.products.charProducts[0].id);
+		productsIdsOwned.Add(GameController.instance.products.hatProducts[0].id);
+		productsIdsOwned.Add(GameController.instance.products.horseProducts[0].id);
 	}
 
 	public int HighScore { 
@@ -138,7 +138,7 @@ public class UserInfo  {
 	public void BuyItem(Product product, bool isReward){
 		// Callers must check CanBuy first. Nothing here stops Coins going below zero, and a reward
 		// skips the charge entirely.
-		if(!isReward)	Coins -= product.pricea;
+		if(!isReward)	Coins -= product.price;
 
 		// The collection must match one of these four strings exactly. Any other value still lands
 		// in the combined lists, and duplicates are not rejected.
@@ -152,7 +152,7 @@ public class UserInfo  {
 			horseProductsOwned.Add(product);
 		}
 		allProductsOwned.Add(product);
-		productsIdsOwned.Add(product.ida);
+		productsIdsOwned.Add(product.id);
 	}
 
 	public bool CheckIfIsOneOfSelected(Product prod){
