@@ -291,7 +291,7 @@ public class Character : MonoBehaviour {
 	/// </summary>
 	public void Up()
 	{
-		if((isJumping))
+		if(isJumping)
 		{
 			return;
 		}

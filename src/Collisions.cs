@@ -213,9 +213,8 @@ public class Collisions : MonoBehaviour {
 			return;
 				
 
-		// Layer 15 is checked by number, not through LayerManager. Leaving such a tile recycles
-		// one tile and creates the next.
-		if(isCharacter && canRecycle && c.gameObject.layer == 15)
+		// Leaving a tile's recycle trigger recycles one tile and creates the next.
+		if(isCharacter && canRecycle && c.gameObject.layer == lManager.RECYCLETILE_LAYER)
 		{
 			TileManager.instance.Recycle();
 			TileManager.instance.CreateTile();

@@ -442,7 +442,7 @@ public class GameController : MonoBehaviour
 		if(ES2.Exists("usr.txt?tag=music&encrypt=true&password=SAVE_PASSWORD_PLACEHOLDER"))
 			userInfo.HasMusic = ES2.Load<bool>("usr.txt?tag=music&encrypt=true&password=SAVE_PASSWORD_PLACEHOLDER");
 		
-		Product tempP = new Product(string.Empty, 0, string.Empty, string.Empty);
+		Product tempP;
 		// Owned items are replayed before the selections below are restored. Each stored id must
 		// exist in productsDic, or the lookup throws.
 		foreach (string id in idsTemp) 

@@ -141,7 +141,6 @@ public class InGameManager : MonoBehaviour {
 					RecordGameplay();
 					return;
 				}
-				b = null;
 			}
 		}
 		

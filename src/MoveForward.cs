@@ -11,8 +11,7 @@ public class MoveForward : Abstract {
 		
 		//get call to basic variables
 		if(!worldFactoryScript){
-			GameObject	obj=null;
-			obj = (GameObject)GameObject.Find("/WorldFactory");
+			GameObject	obj = GameObject.Find("/WorldFactory");
 			// The leading slash matches only a root-level object. If it is missing, Update throws
 			// on worldFactoryScript.
 			if(obj)			worldFactoryScript = obj.GetComponent<WorldFactoryForward>();

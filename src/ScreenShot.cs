@@ -20,7 +20,6 @@ public class ScreenShot{
 		tex.ReadPixels(new UnityEngine.Rect(0,0,UnityEngine.Screen.width,UnityEngine.Screen.height),0,0,false); 
 		hRpic=tex;
 		byte[] pngShot=tex.EncodeToPNG(); 
-		tex=null; 
 		string filePath=System.IO.Path.Combine(UnityEngine.Application.persistentDataPath,"HorseRider.png"); 
 		System.IO.File.WriteAllBytes(filePath, pngShot);
 		return filePath; 

@@ -138,7 +138,7 @@ public class SettingsScreen : UnityEngine.MonoBehaviour {
 					CloseScreen();
 					SoundManager.instance.PlaySound(audio);
 					return;
-				}else{hitObj=null;}
+				}
 			}
 		}
 		if(UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape)){CloseScreen();}
