@@ -66,16 +66,16 @@ public class RagdollSystem : MonoBehaviour {
 		foreach(Rigidbody rBody in rBodies){
 
 			if(rBody.name == "Bip001 Head"){
-					float minImpulse = UnityEngine.Random.Range(rRagdollFloat.minHeadRagdollImpulse, 
+					float impulse = UnityEngine.Random.Range(rRagdollFloat.minHeadRagdollImpulse, 
 					                                    rRagdollFloat.maxHeadRagdollImpulse);
-					rBody.AddForce(Vector3.forward * minImpulse + Vector3.up * minImpulse * multiplyer, ForceMode.Impulse);
+					rBody.AddForce(Vector3.forward * impulse + Vector3.up * impulse * multiplyer, ForceMode.Impulse);
 			}
 
 			// -------------------------------Pelvis
 			if(rBody.name == "Bip001 Pelvis"){
-				float minImpulse = UnityEngine.Random.Range(rRagdollFloat.minPelvisRagdollImpulse, 
+				float impulse = UnityEngine.Random.Range(rRagdollFloat.minPelvisRagdollImpulse, 
 				                                            rRagdollFloat.maxPelvisagdollImpulse);
-				rBody.AddForce(Vector3.forward * minImpulse + Vector3.up * minImpulse * multiplyer, ForceMode.Impulse);
+				rBody.AddForce(Vector3.forward * impulse + Vector3.up * impulse * multiplyer, ForceMode.Impulse);
 			}
 
 		}
@@ -91,9 +91,9 @@ public class RagdollSystem : MonoBehaviour {
 
 			if(rBody.name == "Bip001 Head"){
 				rBody.collider.isTrigger = false;
-				float minImpulse = UnityEngine.Random.Range(rRagdollFloat.minHeadRagdollImpulse, 
+				float impulse = UnityEngine.Random.Range(rRagdollFloat.minHeadRagdollImpulse, 
 				                                            rRagdollFloat.maxHeadRagdollImpulse);
-				rBody.AddForce(Vector3.forward * -minImpulse, ForceMode.Impulse);
+				rBody.AddForce(Vector3.forward * -impulse, ForceMode.Impulse);
 			}
 		
 		}
@@ -110,9 +110,9 @@ public class RagdollSystem : MonoBehaviour {
 			
 			// -------------------------------Pelvis
 						if(rBody.name == "Bip001 Pelvis"){
-							float minImpulse = UnityEngine.Random.Range(rRagdollFloat.minPelvisRagdollImpulse, 
+							float impulse = UnityEngine.Random.Range(rRagdollFloat.minPelvisRagdollImpulse, 
 						                                            rRagdollFloat.maxPelvisagdollImpulse);
-							rBody.AddForce(Vector3.forward * minImpulse + Vector3.up * multiplyer, ForceMode.Impulse);
+							rBody.AddForce(Vector3.forward * impulse + Vector3.up * multiplyer, ForceMode.Impulse);
 						}
 			
 		}
@@ -126,15 +126,15 @@ public class RagdollSystem : MonoBehaviour {
 		ActivateRagdoll();
 		float multiplyer = UnityEngine.Random.Range(rRagdollFloat.minUpMultipler, 
 		                                            rRagdollFloat.maxUpMultipler);
-		float minImpulse = UnityEngine.Random.Range(rRagdollFloat.minDinamiteRagdollImpulse, 
+		float impulse = UnityEngine.Random.Range(rRagdollFloat.minDinamiteRagdollImpulse, 
 		                                            rRagdollFloat.maxDinamiteRagdollImpulse);
 		foreach(Rigidbody rBody in rBodies){
 			if(rBody.name == "Bip001 Pelvis"){
-				rBody.AddForce(Vector3.forward * minImpulse + Vector3.up * minImpulse * multiplyer * 0.5f, ForceMode.Impulse);
+				rBody.AddForce(Vector3.forward * impulse + Vector3.up * impulse * multiplyer * 0.5f, ForceMode.Impulse);
 			}
 			
 			if(rBody.name == "Bip001 Spine"){
-				rBody.AddForce(Vector3.forward * minImpulse + Vector3.up * minImpulse * multiplyer * 0.5f, ForceMode.Impulse);
+				rBody.AddForce(Vector3.forward * impulse + Vector3.up * impulse * multiplyer * 0.5f, ForceMode.Impulse);
 			}
 		
 		}
@@ -147,15 +147,15 @@ public class RagdollSystem : MonoBehaviour {
 		ActivateRagdoll();
 		float multiplyer = UnityEngine.Random.Range(rRagdollFloat.minUpMultipler, 
 		                                            rRagdollFloat.maxUpMultipler);
-		float minImpulse = UnityEngine.Random.Range(rRagdollFloat.minTntRagdollImpulse, 
+		float impulse = UnityEngine.Random.Range(rRagdollFloat.minTntRagdollImpulse, 
 		                                            rRagdollFloat.maxTntRagdollImpulse);
 		foreach(Rigidbody rBody in rBodies){
 			if(rBody.name == "Bip001 Pelvis"){
-				rBody.AddForce(Vector3.forward * minImpulse + Vector3.up * minImpulse * multiplyer * 0.5f, ForceMode.Impulse);
+				rBody.AddForce(Vector3.forward * impulse + Vector3.up * impulse * multiplyer * 0.5f, ForceMode.Impulse);
 			}
 			
 			if(rBody.name == "Bip001 Spine"){
-				rBody.AddForce(Vector3.forward * minImpulse + Vector3.up * minImpulse * multiplyer * 0.5f, ForceMode.Impulse);
+				rBody.AddForce(Vector3.forward * impulse + Vector3.up * impulse * multiplyer * 0.5f, ForceMode.Impulse);
 			}
 			
 		}

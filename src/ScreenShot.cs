@@ -4,39 +4,39 @@ public class ScreenShot{
 	Texture2D hRpic;
 
 	public ScreenShot(){
-		hRpic=new Texture2D(2,2,UnityEngine.TextureFormat.RGB24,false);
+		hRpic=new Texture2D(2,2,TextureFormat.RGB24,false);
 	}
 
 	public void TakeScreenShot(){
 		string sdPath=SDpath();
 		bool didSaveToGallery=EtceteraAndroid.saveImageToGallery(sdPath,"My image from Unity");
-		UnityEngine.Debug.Log("did save to gallery: "+didSaveToGallery);
+		Debug.Log("did save to gallery: "+didSaveToGallery);
 		
 	}
 
 
 	public string SDpath(){ 
-		Texture2D tex=new Texture2D(UnityEngine.Screen.width,UnityEngine.Screen.height,UnityEngine.TextureFormat.RGB24,false); 
-		tex.ReadPixels(new UnityEngine.Rect(0,0,UnityEngine.Screen.width,UnityEngine.Screen.height),0,0,false); 
+		Texture2D tex=new Texture2D(Screen.width,Screen.height,TextureFormat.RGB24,false); 
+		tex.ReadPixels(new Rect(0,0,Screen.width,Screen.height),0,0,false); 
 		hRpic=tex;
 		byte[] pngShot=tex.EncodeToPNG(); 
-		string filePath=System.IO.Path.Combine(UnityEngine.Application.persistentDataPath,"HorseRider.png"); 
+		string filePath=System.IO.Path.Combine(Application.persistentDataPath,"HorseRider.png"); 
 		System.IO.File.WriteAllBytes(filePath, pngShot);
 		return filePath; 
 	} 
 
 
-	public UnityEngine.Texture2D GetPic(){
+	public Texture2D GetPic(){
 
-		byte[] data=System.IO.File.ReadAllBytes(UnityEngine.Application.persistentDataPath + "/HorseRider.png"); 
-		if(data.Length==0){ UnityEngine.Debug.Log("Empty Bytes"); return null; }
+		byte[] data=System.IO.File.ReadAllBytes(Application.persistentDataPath + "/HorseRider.png"); 
+		if(data.Length==0){ Debug.Log("Empty Bytes"); return null; }
 		hRpic.LoadImage(data);
 		return hRpic;
 	}
 
 	public byte[] GetPicBytes(){
-		byte[] data=System.IO.File.ReadAllBytes(UnityEngine.Application.persistentDataPath + "/HorseRider.png"); 
-		if(data.Length==0){ UnityEngine.Debug.Log("Empty Bytes"); return null; }
+		byte[] data=System.IO.File.ReadAllBytes(Application.persistentDataPath + "/HorseRider.png"); 
+		if(data.Length==0){ Debug.Log("Empty Bytes"); return null; }
 		return data;
 	}
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class SettingsScreen : UnityEngine.MonoBehaviour {
+public class SettingsScreen : MonoBehaviour {
 
 	public Button btnEnglish;
 	public Button btnSpanish;
@@ -27,8 +27,8 @@ public class SettingsScreen : UnityEngine.MonoBehaviour {
 	public GameObject musicCheck;
 	public GameObject fxsCheck;
 
-	public UnityEngine.Transform englishPH;
-	public UnityEngine.Transform spanishPH;
+	public Transform englishPH;
+	public Transform spanishPH;
 
 	private Button _btn;
 
@@ -99,15 +99,15 @@ public class SettingsScreen : UnityEngine.MonoBehaviour {
 
 		if(_isVisible==false){return;}
 
-		if(UnityEngine.Input.GetMouseButtonDown(0)){
+		if(Input.GetMouseButtonDown(0)){
 
-			UnityEngine.Ray ray=UnityEngine.Camera.main.ScreenPointToRay(UnityEngine.Input.mousePosition);
+			Ray ray=Camera.main.ScreenPointToRay(Input.mousePosition);
 
-			if(UnityEngine.Physics.Raycast(ray,out hit)){
+			if(Physics.Raycast(ray,out hit)){
 
 				if(hit.collider==null){return;}
 
-				UnityEngine.GameObject hitObj=hit.collider.gameObject;
+				GameObject hitObj=hit.collider.gameObject;
 
 
 				if(hitObj==btnEnglish.gameObject){
@@ -141,7 +141,7 @@ public class SettingsScreen : UnityEngine.MonoBehaviour {
 				}
 			}
 		}
-		if(UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape)){CloseScreen();}
+		if(Input.GetKeyDown(KeyCode.Escape)){CloseScreen();}
 	}
 
 	public void Tutorial(){
@@ -195,14 +195,14 @@ public class SettingsScreen : UnityEngine.MonoBehaviour {
 
 	private void GoHome(){
 		GameController.instance.ResetGame();
-		UnityEngine.Time.timeScale=.85f;
+		Time.timeScale=.85f;
 		ScreenManager.instance.GoHome(inGameM.gameObject);
 		CloseScreen();
 	}
 	private void CloseScreen(){
 		UnsuscribeEvents();
 		GameController.ChangeLang-=SetLang;
-		UnityEngine.Time.timeScale=.85f;
+		Time.timeScale=.85f;
 
 		GameController.instance.isPopUpFront=false;
 		if(!GameController.instance.isGameStarted){
