@@ -44,8 +44,8 @@ public class DiffController : MonoBehaviour {
 			return;
 
 		if (!CharacterReference.characterReference.isSpedPu) {
-			// Each lower bound is inclusive. With 100/300/600 (made-up example values), a distance
-			// of 150 gives NORMAL, and exactly 100 gives NORMAL too.
+			// Each lower bound is inclusive. With bounds of 100/300/600, a distance of 150 gives
+			// NORMAL, and exactly 100 gives NORMAL too.
 			if (InGameMetrics.instance.GetDistance () < maxEasyDistance) {
 				hAuto.speed = velEasyMode;
 				diff = Difficulty.EASY;
