@@ -451,11 +451,11 @@ public class MyStuff : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Moves the row so the product sits at initialTransform, as ResetPHTransform does; e.g. indexS 2
+	/// Moves the row so the product sits at initialTransform, as ResetPHTransform does; e.g. index 2
 	/// gives x = -350.
 	/// </summary>
 	void SetCharTxt(ProductComponent prod){
-		int x = prod.indexS * 175;
+		int x = prod.index * 175;
 		iTween.MoveTo(productPH.gameObject, new Vector3(initialTransform.x - x, productPH.position.y, productPH.position.z), 0.3f);
 		misCharPos.SetPreviewCharacter(prod.product);
 	}

@@ -2,13 +2,13 @@ using UnityEngine;
 using System;
 
 public class ProductComponent : MonoBehaviour {
-	public string idN;
+	public string id;
 	public string productName;
 	public tk2dBaseSprite sprite;
-	public Action<ProductComponent> callbackC;
+	public Action<ProductComponent> callback;
 	public tk2dTextMesh txts;
 	public bool owned;
-	public int indexS;
+	public int index;
 	public Product product;
 
 	/// <summary>
@@ -16,7 +16,7 @@ public class ProductComponent : MonoBehaviour {
 	/// hold the same instances built in Products. The sprite ends up set by id.
 	/// </summary>
 	public void Fill(Action<ProductComponent> callback, int index, Product producto){
-		indexS = index;
+		this.index = index;
 		product = producto;
 		sprite.SetSprite(product.name);
 		if(product.collection == "char"){
@@ -28,16 +28,16 @@ public class ProductComponent : MonoBehaviour {
 		} else if(product.collection == "horse"){
 			owned = GameController.instance.userInfo.horseProductsOwned.Contains(product);
 		}
-		idN = product.id;
-		callbackC = callback;
+		id = product.id;
+		this.callback = callback;
 		productName = product.name;
 		sprite.SetSprite(product.id);
 	}
 
 	/// <summary>
-	/// Fill must run first, or callbackC is null.
+	/// Fill must run first, or callback is null.
 	/// </summary>
 	public void Tap(){
-		callbackC(this);
+		callback(this);
 	}
 }
