@@ -59,10 +59,10 @@ public class Recollectable : MonoBehaviour {
 		txtSheriffS.Commit();
 	}
 
-	public void SetObjects(tk2dTextMesh txtCoinsO, tk2dTextMesh txtCoins2, tk2dTextMesh txtSherrif0, tk2dTextMesh txtSherrif2, GameObject coinObject,GameObject starObject){
-		txtCoins = txtCoinsO;
+	public void SetObjects(tk2dTextMesh txtCoins1, tk2dTextMesh txtCoins2, tk2dTextMesh txtSherrif1, tk2dTextMesh txtSherrif2, GameObject coinObject,GameObject starObject){
+		txtCoins = txtCoins1;
 		txtCoinsS = txtCoins2;
-		txtSheriff = txtSherrif0;
+		txtSheriff = txtSherrif1;
 		txtSheriffS = txtSherrif2;
 		CoinObject = coinObject;
 		StarObject = starObject;

@@ -24,8 +24,8 @@ public class ScreenManager : MonoBehaviour {
 
 
 	private void GoHomeinit(){
-		GameObject en=ReturnScreenPrefab("Screens/Home");
-		HomeScreen hs=en.GetComponent<HomeScreen>();
+		GameObject screen=ReturnScreenPrefab("Screens/Home");
+		HomeScreen hs=screen.GetComponent<HomeScreen>();
 		hs.Reset();
 		
 	}
@@ -40,8 +40,8 @@ public class ScreenManager : MonoBehaviour {
 		UnityEngine.Object.Destroy(IngameScreen);
 		
 		
-		GameObject en=ReturnScreenPrefab("Screens/Summary");
-		SummaryScreen sm=en.GetComponent<SummaryScreen>();
+		GameObject screen=ReturnScreenPrefab("Screens/Summary");
+		SummaryScreen sm=screen.GetComponent<SummaryScreen>();
 		sm.FillScreen(summaryData);
 	}
 
@@ -49,8 +49,8 @@ public class ScreenManager : MonoBehaviour {
 		UnityEngine.Object.Destroy(objToHide);
 		gameplayCamera.enabled=true;
 
-		GameObject en=ReturnScreenPrefab("Screens/Ingame");
-		InGameManager inG=en.GetComponent<InGameManager>();
+		GameObject screen=ReturnScreenPrefab("Screens/Ingame");
+		InGameManager inG=screen.GetComponent<InGameManager>();
 		inG.ResetScreen();
 	}
 
@@ -72,8 +72,8 @@ public class ScreenManager : MonoBehaviour {
 
 		gameplayCamera.enabled=true;
 		
-		GameObject en=ReturnScreenPrefab("Screens/Home");
-		HomeScreen hs=en.GetComponent<HomeScreen>();
+		GameObject screen=ReturnScreenPrefab("Screens/Home");
+		HomeScreen hs=screen.GetComponent<HomeScreen>();
 		hs.Reset();
 	}
 
@@ -81,24 +81,24 @@ public class ScreenManager : MonoBehaviour {
 
 		UnityEngine.Object.Destroy(screenToHide);
 
-		GameObject en=ReturnScreenPrefab("Screens/Shop");
-		ShopScreen ss=en.GetComponent<ShopScreen>();
+		GameObject screen=ReturnScreenPrefab("Screens/Shop");
+		ShopScreen ss=screen.GetComponent<ShopScreen>();
 		ss.Reset();
 	}
 
 
 	public void OpenSettings(InGameManager inGameManager){
 		GameController.instance.isPopUpFront=true;
-		GameObject en=ReturnScreenPrefab("Screens/SetingsPopUp");
-		SettingsScreen sm=en.GetComponent<SettingsScreen>();
+		GameObject screen=ReturnScreenPrefab("Screens/SetingsPopUp");
+		SettingsScreen sm=screen.GetComponent<SettingsScreen>();
 		sm.ResetScreen(inGameManager);
 	}
 
 	public void OpenPopUp(string titleKey,string descriptionKey,int qtyOfProduct, Action yesAction,Action noAction){
 		
 		GameController.instance.isPopUpFront=true;
-		GameObject en=ReturnScreenPrefab("Screens/GenericPopUp");
-		GenericPopUpScreen sm=en.GetComponent<GenericPopUpScreen>();
+		GameObject screen=ReturnScreenPrefab("Screens/GenericPopUp");
+		GenericPopUpScreen sm=screen.GetComponent<GenericPopUpScreen>();
 		sm.ResetScreen();
 		sm.FillpopUp(titleKey,descriptionKey,qtyOfProduct,yesAction,noAction);
 
@@ -106,8 +106,8 @@ public class ScreenManager : MonoBehaviour {
 	public void OpenPopUp(string titleKey,string descriptionKey, Action yesAction,Action noAction){
 		
 		GameController.instance.isPopUpFront=true;
-		GameObject en=ReturnScreenPrefab("Screens/GenericPopUp");
-		GenericPopUpScreen sm=en.GetComponent<GenericPopUpScreen>();
+		GameObject screen=ReturnScreenPrefab("Screens/GenericPopUp");
+		GenericPopUpScreen sm=screen.GetComponent<GenericPopUpScreen>();
 		sm.ResetScreen();
 		sm.FillpopUp(titleKey,descriptionKey,yesAction,noAction);
 
@@ -115,8 +115,8 @@ public class ScreenManager : MonoBehaviour {
 	public void OpenPopUp(string titleKey,string descriptionKey,Action okAction){
 		
 		GameController.instance.isPopUpFront=true;
-		GameObject en=ReturnScreenPrefab("Screens/GenericPopUp");
-		GenericPopUpScreen sm=en.GetComponent<GenericPopUpScreen>();
+		GameObject screen=ReturnScreenPrefab("Screens/GenericPopUp");
+		GenericPopUpScreen sm=screen.GetComponent<GenericPopUpScreen>();
 		sm.ResetScreen();
 		sm.FillpopUp(titleKey,descriptionKey,okAction);
 	}
@@ -124,8 +124,8 @@ public class ScreenManager : MonoBehaviour {
 	public void OpenMathUpPopUp(string titleKey,string descriptionKey,Action yesAction,Action noAction,Action dontShow){
 		
 		GameController.instance.isPopUpFront=true;
-		GameObject en=ReturnScreenPrefab("Screens/MathUpPopUp");
-		MathUpPopUp sm=en.GetComponent<MathUpPopUp>();
+		GameObject screen=ReturnScreenPrefab("Screens/MathUpPopUp");
+		MathUpPopUp sm=screen.GetComponent<MathUpPopUp>();
 		sm.FillpopUp(titleKey,descriptionKey,yesAction,noAction);
 	}
 
@@ -143,16 +143,16 @@ public class ScreenManager : MonoBehaviour {
 		InGameManager inG=IngameScreen.GetComponent<InGameManager>();
 		inG.gameObject.SetActive(false);
 
-		GameObject en=ReturnScreenPrefab("Screens/StarScreen");
-		StarScreen sm=en.GetComponent<StarScreen>();
+		GameObject screen=ReturnScreenPrefab("Screens/StarScreen");
+		StarScreen sm=screen.GetComponent<StarScreen>();
 		sm.Reset(inGameData,inG);
 	}
 
 	public void OpenGiftPopUp(string giftId,System.Action recollectAction,string productId,bool bla){
 
 		GameController.instance.isPopUpFront=true;
-		GameObject en=ReturnScreenPrefab("Screens/GiftPopUp");
-		GiftPopUp sm=en.GetComponent<GiftPopUp>();
+		GameObject screen=ReturnScreenPrefab("Screens/GiftPopUp");
+		GiftPopUp sm=screen.GetComponent<GiftPopUp>();
 		sm.Reset(giftId);
 		sm.FillSpecial(recollectAction,productId);
 	}
@@ -160,16 +160,16 @@ public class ScreenManager : MonoBehaviour {
 	public void OpenGiftPopUp(string giftId,System.Action recollectAction,string coinReward){
 		
 		GameController.instance.isPopUpFront=true;
-		GameObject en=ReturnScreenPrefab("Screens/GiftPopUp");
-		GiftPopUp sm=en.GetComponent<GiftPopUp>();
+		GameObject screen=ReturnScreenPrefab("Screens/GiftPopUp");
+		GiftPopUp sm=screen.GetComponent<GiftPopUp>();
 		sm.Reset(giftId);
 		sm.FillCoins(recollectAction,coinReward);
 	}
 	public void OpenGiftPopUp(string giftId,System.Action recollectAction,bool isDinamite,bool isTnt){
 		
 		GameController.instance.isPopUpFront=true;
-		GameObject en=ReturnScreenPrefab("Screens/GiftPopUp");
-		GiftPopUp sm=en.GetComponent<GiftPopUp>();
+		GameObject screen=ReturnScreenPrefab("Screens/GiftPopUp");
+		GiftPopUp sm=screen.GetComponent<GiftPopUp>();
 		sm.Reset(giftId);
 
 		if(isDinamite){
@@ -180,8 +180,8 @@ public class ScreenManager : MonoBehaviour {
 	}
 
 	public void OpenTutorial(bool returnPause){
-		GameObject en=ReturnScreenPrefab("Screens/TutorialPopUp");
-		TutorialPopUp sm=en.GetComponent<TutorialPopUp>();
+		GameObject screen=ReturnScreenPrefab("Screens/TutorialPopUp");
+		TutorialPopUp sm=screen.GetComponent<TutorialPopUp>();
 		sm.Reset(returnPause);
 
 	}
@@ -190,8 +190,8 @@ public class ScreenManager : MonoBehaviour {
 
 		UnityEngine.Object.Destroy(objToHide);
 
-		GameObject en=ReturnScreenPrefab("Screens/MyStuff");
-		MyStuff ss=en.GetComponent<MyStuff>();
+		GameObject screen=ReturnScreenPrefab("Screens/MyStuff");
+		MyStuff ss=screen.GetComponent<MyStuff>();
 		ss.Reset();
 	}
 
