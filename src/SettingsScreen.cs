@@ -88,11 +88,11 @@ public class SettingsScreen : MonoBehaviour {
 	}
 
 	public void SuscribeEvents(){
-		EasyTouch.On_SimpleTap+=OnTapa;
+		EasyTouch.On_SimpleTap+=OnTap;
 	}
 
 	public void UnsuscribeEvents(){
-		EasyTouch.On_SimpleTap-=OnTapa;
+		EasyTouch.On_SimpleTap-=OnTap;
 	}
 
 	private void Update(){
@@ -178,7 +178,7 @@ public class SettingsScreen : MonoBehaviour {
 	}
 
 
-	private void OnTapa(Gesture gesture){
+	private void OnTap(Gesture gesture){
 
 		if(gesture.pickObject==null){return;}
 
